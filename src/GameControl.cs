@@ -44,10 +44,10 @@ public class GameControl : MonoBehaviour
             catch (LoadException)
             {
                 playerData = InitLevels.Init(playerData);
-                Save(defaultSaveSlot);
                 // Enum names such as "Russian" match Languages entries; any other system language
                 // falls back to English.
                 SetLang(Application.systemLanguage.ToString());
+                Save(defaultSaveSlot);
             }
         }
         else if (instance != this)
