@@ -200,8 +200,10 @@ namespace UnityEngine
 
             public void Run()
             {
-                if (!owner.on || (Time.time >= at && !steps.MoveNext())) routines.Remove(this);
-                else if (Time.time >= at) at = Time.time + ((steps.Current as WaitForSeconds)?.seconds ?? 0);
+                if (!owner.on) routines.Remove(this);
+                else if (Time.time < at) return;
+                else if (!steps.MoveNext()) routines.Remove(this);
+                else at = Time.time + ((steps.Current as WaitForSeconds)?.seconds ?? 0);
             }
         }
 
@@ -231,7 +233,7 @@ namespace UnityEngine
         /// <summary>Makes an object and its children an asset (a prefab): no messages, not found, not shown.</summary>
         public static GameObject Asset(GameObject go)
         {
-            objects.RemoveAll(o => Tree(go).Contains(o));
+            foreach (GameObject o in Tree(go).ToList()) objects.Remove(o);
             return go;
         }
 
