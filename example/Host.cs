@@ -117,7 +117,7 @@ public static class Host
 
     static void AddMainCamera()
     {
-        At(Make("Main Camera", null, "MainCamera"), 0, 0).AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
+        Make("Main Camera", null, "MainCamera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
     }
 
     static void AddBox(string tag, float x, float y, float width, float height, bool trigger)

@@ -51,6 +51,7 @@ public class GameTests
 
     static string TextOf(string name, int n = 1) { return Find(name, n).GetComponentInChildren<Text>().text; }
     static float Brightness(string name, int n = 1) { return Find(name, n).GetComponent<Image>().color.r; }
+    static float[] Stars() { return new[] { Brightness("star1"), Brightness("star2"), Brightness("star3") }; }
     static Level Saved(int index) { return SaveLoad<PlayerData>.Load(GameControl.defaultSaveSlot).levels[index]; }
     string Said() { return output.ToString(); }
 
@@ -82,7 +83,7 @@ public class GameTests
         Boot();
         Assert.Equal("Выберите уровень", TextOf("Title"));
         Assert.Equal("2", TextOf("BtnLevel(Clone)", 2));
-        Assert.Equal(new[] { 1f, 1f, 1f, 0.5f }, new[] { Brightness("star1"), Brightness("star2"), Brightness("star3"), Brightness("star1", 2) });
+        Assert.Equal(new[] { 1f, 1f, 1f, 0.5f }, Stars().Append(Brightness("star1", 2)));
     }
 
     [Fact]
@@ -154,7 +155,7 @@ public class GameTests
         Boot();
         WinLevel1();
         Assert.NotNull(Find("WinPanel"));
-        Assert.Equal(new[] { 1f, 1f, 1f }, new[] { Brightness("star1"), Brightness("star2"), Brightness("star3") });
+        Assert.Equal(new[] { 1f, 1f, 1f }, Stars());
         Assert.Contains("sound winExcellent", Said());
         Assert.Equal(new[] { 3, 3 }, new[] { Saved(0).stars, Saved(0).bestScore });
         Assert.True(Saved(0).isComleted && Saved(1).isOpened && !Saved(2).isOpened);
@@ -169,7 +170,7 @@ public class GameTests
         Score();
         Miss();
         Miss();
-        Assert.Equal(new[] { 1f, 0.25f, 0.25f }, new[] { Brightness("star1"), Brightness("star2"), Brightness("star3") });
+        Assert.Equal(new[] { 1f, 0.25f, 0.25f }, Stars());
         Assert.Contains("sound win\n", Said());
         Assert.Equal(new[] { 3, 3 }, new[] { Saved(0).stars, Saved(0).bestScore });
     }
@@ -193,7 +194,7 @@ public class GameTests
         Score();
         Run("wait 29");
         Score();
-        Assert.Equal(new[] { 1f, 1f, 0.25f }, new[] { Brightness("star1"), Brightness("star2"), Brightness("star3") });
+        Assert.Equal(new[] { 1f, 1f, 0.25f }, Stars());
         Assert.Equal(2, Saved(1).stars);
     }
 
