@@ -1,6 +1,7 @@
 // The host's part of the engine: builds the scenes "start", "location1", "location2" and "final" as plain
 // objects with no art, loads "start" and turns typed commands (one a line) into pointer input, button
-// clicks and frames: press X Y, drag X Y, release, click NAME [N], wait S, show.
+// clicks and frames: press X Y, drag X Y, release, click NAME [N], wait S, show. Each command first
+// closes an interstitial on screen, as the player would.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -33,6 +34,7 @@ public static class Host
     public static void Command(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        GoogleMobileAds.Api.InterstitialAd.Close();
         switch (words.FirstOrDefault())
         {
             case "press":

@@ -61,10 +61,11 @@ public class Admob : MonoBehaviour
     public bool ShowInterstitial()
     {
         // Returns false if the cooldown hasn't elapsed or no ad is loaded; the timer restarts only
-        // when an ad is shown.
+        // when an ad is shown, and the next ad is requested at once.
         if (curIntervalTime <= 0 && instance.interstitial.IsLoaded())
         {
             instance.interstitial.Show();
+            instance.interstitial.LoadAd(requestFull);
             ResetTimer();
             return true;
         }

@@ -13,7 +13,7 @@ public class LevelGrid : MonoBehaviour {
             newLev.transform.parent = transform;
             newLev.GetComponent<BtnLevel>().levelId = i;
             // Reparenting keeps world scale, so local scale is reset to 1.
-            newLev.transform.localScale = new Vector2(1, 1);
+            newLev.transform.localScale = new Vector3(1, 1, 1);
         }
     }
 }

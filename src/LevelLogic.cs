@@ -120,10 +120,10 @@ public class LevelLogic : MonoBehaviour {
 
 	//Initialize level
 	private void Init(){
-		ShowAd();
 		// Resets time scale before ShowAd can stop it again; a paused restart would otherwise stay
 		// frozen.
 		Time.timeScale = 1f;
+		ShowAd();
 		GameIsAcitve = false;								//Stop game mechanic
 		levelUIScript.CloseAll();							//Stop all UI, getting ready for level start
 		//Reset fields

@@ -25,7 +25,7 @@ public static class SaveLoad<T>{
 					T result = (T)bf.Deserialize (fs);
 					fs.Close ();
 					return result;
-				} catch (System.InvalidOperationException e) {
+				} catch (System.Exception e) {
 					fs.Close ();//close file
 					Debug.Log ("Error Deserialize: " + e);
 					throw new LoadException ();

@@ -64,6 +64,9 @@ public class GameTests
         Assert.Equal(new[] { true }, saved.levels.Where(l => l.isOpened).Select(l => l.levelNum == 1));
         Assert.Equal("German", saved.lang);
         Assert.Equal("Level wählen", TextOf("Title"));
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "playerData59.dat"), "");
+        Boot("ru_RU.UTF-8");
+        Assert.Equal("Russian", SaveLoad<PlayerData>.Load("playerData59.dat").lang);
     }
 
     [Fact]
@@ -254,9 +257,13 @@ public class GameTests
         Assert.True(banner.IsShown);
         Run("click Exit", "wait 56", "click BtnLevel(Clone)", "wait 31", "click Exit");
         Assert.DoesNotContain("interstitial", Said());
-        Run("click BtnLevel(Clone)", "wait 1");
+        Run("click BtnLevel(Clone)");
         Assert.Contains("interstitial shown", Said());
+        Assert.Equal(0, Time.timeScale);
+        Run("wait 1");
         Assert.InRange(Find("Time").GetComponent<Slider>().value, 90, 98);
+        Run("wait 31", "click Exit", "wait 60", "click BtnLevel(Clone)");
+        Assert.Equal(2, Said().Split("interstitial shown").Length - 1);
     }
 
     [Fact]

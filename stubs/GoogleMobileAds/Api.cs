@@ -1,5 +1,6 @@
 // Stand-in for the ad SDK (GoogleMobileAds.Api): no network and no real ads. A banner is shown or hidden
-// and prints each change; an interstitial loads a blank ad at once, and showing it uses it up and closes it.
+// and prints each change; an interstitial loads a blank ad at once, is used up when shown and stays on
+// screen until Close.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -42,6 +43,7 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd
     {
         bool loaded;
+        static InterstitialAd onScreen;
 
         public event EventHandler<EventArgs> AdClosed;
 
@@ -55,8 +57,16 @@ namespace GoogleMobileAds.Api
         {
             if (!loaded) return;
             loaded = false;
+            onScreen = this;
             Console.WriteLine("interstitial shown");
-            AdClosed?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>The player closes the interstitial on screen, if there is one.</summary>
+        public static void Close()
+        {
+            InterstitialAd ad = onScreen;
+            onScreen = null;
+            ad?.AdClosed?.Invoke(ad, EventArgs.Empty);
         }
     }
 }
