@@ -5,7 +5,7 @@ public class BtnLevel : MonoBehaviour {
     public int levelId;
     
     
-    bool isOpend = false;
+    bool isOpened = false;
 
     PlayerData playerData;
 
@@ -25,7 +25,7 @@ public class BtnLevel : MonoBehaviour {
         }
         else
         {
-            isOpend = true;
+            isOpened = true;
         }
 
 
@@ -35,7 +35,7 @@ public class BtnLevel : MonoBehaviour {
             // index at or above the earned count is greyed (2 stars grey out star3).
             for (int i = 0; i < 3; i++)
             {
-                if ((isOpend) && (child.gameObject.name == "star" + (i + 1)))
+                if ((isOpened) && (child.gameObject.name == "star" + (i + 1)))
                 {
                     child.gameObject.SetActive(true);
                     if (playerData.levels[levelId].stars <= i)
@@ -56,7 +56,7 @@ public class BtnLevel : MonoBehaviour {
             }
             else
             {
-                if ((!isOpend) && (child.gameObject.name == "lock"))
+                if ((!isOpened) && (child.gameObject.name == "lock"))
                 {
                     child.gameObject.SetActive(true);
                 }

@@ -12,7 +12,7 @@ public class LevelLogic : MonoBehaviour {
 	private LevelUI levelUIScript;								//LevelUI script
 	private GameObject ball;									//Ball object
 	private Ball ballScript;									//Ball script
-	private bool gameIsAcitve;									//Is game active
+	private bool gameIsActive;									//Is game active
 	//Score data
 	private int curScore{get;set;}								//Scores player have
 	private int curBalls{get;set;}								//Balls player have
@@ -25,20 +25,20 @@ public class LevelLogic : MonoBehaviour {
 	private bool isBallPressed{get;set;}						//Is ball pressed event
 
 	//Is game active
-	public bool GameIsAcitve{
+	public bool GameIsActive{
 		get{
-			return gameIsAcitve;
+			return gameIsActive;
 		}
 		// Ball.isActive is static, so pausing here freezes every ball, not only the one this
 		// script found.
 		set{
 			if(!value){
 				Ball.isActive = false;
-				gameIsAcitve = false;
+				gameIsActive = false;
 			}
 			if(value){
 				Ball.isActive = true;
-				gameIsAcitve = true;
+				gameIsActive = true;
 			}
 		}
 	}
@@ -69,7 +69,7 @@ public class LevelLogic : MonoBehaviour {
 
 	//Update
 	void Update(){
-		if(GameIsAcitve){
+		if(GameIsActive){
 			//Countdown timer
 			curTime -= Time.deltaTime;
 		}
@@ -124,7 +124,7 @@ public class LevelLogic : MonoBehaviour {
 		// frozen.
 		Time.timeScale = 1f;
 		ShowAd();
-		GameIsAcitve = false;								//Stop game mechanic
+		GameIsActive = false;								//Stop game mechanic
 		levelUIScript.CloseAll();							//Stop all UI, getting ready for level start
 		//Reset fields
 		curScore 					= 0;					
@@ -146,7 +146,7 @@ public class LevelLogic : MonoBehaviour {
 		minBalls					= level.starConditions[0].ballsNeed;	//minimal score
 		maxBalls					= level.starConditions[2].ballsNeed;	//maximum score
 		UpdateScore ();										//update UI score text
-		GameIsAcitve				= true;					//Resume game mechnic event
+		GameIsActive				= true;					//Resume game mechnic event
 		// Finds the ball by tag again rather than reusing ballScript, so the ball gets its new
 		// position on Restart too.
 		Ball t = GameObject.FindGameObjectWithTag("ball").GetComponent<Ball>();
@@ -242,10 +242,10 @@ public class LevelLogic : MonoBehaviour {
 		levelUIScript.ShowOutOfScreen(active);
 	}
 	//Pause
-	public void Pause(bool acitve){
-		GameIsAcitve = !acitve;
+	public void Pause(bool active){
+		GameIsActive = !active;
 		//Pause states
-		if(acitve){
+		if(active){
 			Time.timeScale = 0f;
 		}else{
 			Time.timeScale = 1f;
@@ -254,7 +254,7 @@ public class LevelLogic : MonoBehaviour {
 
 	//Game is over event
 	void GameOver(){
-		GameIsAcitve = false;
+		GameIsActive = false;
 		levelUIScript.ShowLose();
 	}
 	//Level win event
@@ -264,7 +264,7 @@ public class LevelLogic : MonoBehaviour {
 			GameOver();
 			return;
 		}
-		GameIsAcitve = false;
+		GameIsActive = false;
 		levelUIScript.ShowWin(stars);
 		level.isComleted = true;
 		// Stars and best score only grow, so a weaker replay never lowers them.
