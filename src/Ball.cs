@@ -58,11 +58,9 @@ public class Ball : MonoBehaviour
     void Start()
     {
         aimPlots = new List<GameObject>();
-        GameObject item;
         for (var i = 0; i <= aimCount - 1; i++)
         {
-            item = Instantiate(aimDot, rigidbody2D.position, Quaternion.identity) as GameObject;
-            aimPlots.Add(item);
+            aimPlots.Add(Instantiate(aimDot, rigidbody2D.position, Quaternion.identity) as GameObject);
         }
         OnOffAimPlot(false);
 
@@ -203,7 +201,7 @@ public class Ball : MonoBehaviour
         rigidbody2D.rotation = 0.0f;
         // Locked rotation and zero velocity hold the ball still until the next shot.
         rigidbody2D.fixedAngle = true;
-        rigidbody2D.velocity = new Vector2(0, 0);
+        rigidbody2D.velocity = Vector2.zero;
 
         isFlying = false;
     }

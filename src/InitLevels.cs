@@ -33,7 +33,7 @@ public static class InitLevels{
 		//Level 3
 		Level l3 = new Level(3,
 		                     "location1",
-		                     (int)20, 
+		                     20, 
 		                     .8f,
 		                     10, 
 		                     new int[3,2]{

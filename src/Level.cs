@@ -25,8 +25,7 @@ public class Level{
 		aimTime = aimT;
 		ballsHave = balls;
 		for(int i = 0; i < conditions.GetLength(0); i++){
-			StarCondition sc = new StarCondition(conditions[i,0], conditions[i,1]);
-			starConditions.Add(sc);
+			starConditions.Add(new StarCondition(conditions[i,0], conditions[i,1]));
 		}
 	}
 }

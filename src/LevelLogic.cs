@@ -83,8 +83,7 @@ public class LevelLogic : MonoBehaviour {
 		//Mouse down event
 		if (Input.GetMouseButtonDown(0)){
 			//pointer position
-			Vector3 mousePosition = Input.mousePosition;
-			Vector3 worldPosition = Camera.main.ScreenToWorldPoint(mousePosition);
+			Vector3 worldPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			Collider2D hitCollider = Physics2D.OverlapPoint(worldPosition);
 			if(hitCollider != null) //if on touching zone
 			{
@@ -149,8 +148,7 @@ public class LevelLogic : MonoBehaviour {
 		GameIsActive				= true;					//Resume game mechnic event
 		// Finds the ball by tag again rather than reusing ballScript, so the ball gets its new
 		// position on Restart too.
-		Ball t = GameObject.FindGameObjectWithTag("ball").GetComponent<Ball>();
-		t.NewPosition();
+		GameObject.FindGameObjectWithTag("ball").GetComponent<Ball>().NewPosition();
 	}
 
 	void ShowAd(){
@@ -281,8 +279,8 @@ public class LevelLogic : MonoBehaviour {
 		GameControl.instance.Save();
 
 		// Logs the next level number, one above the number of the level just won.
-		googleAnalytics.LogEvent("Achievement", "Level Completed", "Level #", (long)nextLevelNum);
-		googleAnalytics.LogEvent("Achievement", "Stars collected", "Stars", (long)stars);
+		googleAnalytics.LogEvent("Achievement", "Level Completed", "Level #", nextLevelNum);
+		googleAnalytics.LogEvent("Achievement", "Stars collected", "Stars", stars);
 	}
 	
 	float CurTimePercent(){
