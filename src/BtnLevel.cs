@@ -19,8 +19,7 @@ public class BtnLevel : MonoBehaviour {
 
         if (GameControl.instance.playerData.levels[levelId].isOpened == false)
         {
-            gameObject.GetComponent
-                <Button>().interactable = false;
+            gameObject.GetComponent<Button>().interactable = false;
             txt.text = "";
         }
         else
