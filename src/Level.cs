@@ -10,8 +10,8 @@ public class Level{
 	public int bestTime;										//best time of level completed
 	public int bestScore;										//best socre in level
 	public string sceneName;									//scene name of level
-	public int aimCount;										//how often aim changes
-	public float aimTime;										//how often move the aim
+	public int aimCount;										//number of aim dots
+	public float aimTime;										//seconds of flight the aim dots cover
 	public int ballsHave;										//number of balls player have
 
 	public List<StarCondition> starConditions = new List<StarCondition>();//STRUCT about stars conditions

@@ -139,7 +139,7 @@ public class LevelLogic : MonoBehaviour {
 		// Time starts at the first star's limit, which is the longest in the level table, e.g. 90
 		// seconds on level 3.
 		curTime						= level.starConditions[0].timeMin;
-		Ball.aimTime 				= level.aimTime;		//how often aim moves
+		Ball.aimTime 				= level.aimTime;		//seconds of flight the aim dots cover
 		Ball.aimCount				= level.aimCount;
 		UpdateBallsCount();									//update UI balls text
 		minBalls					= level.starConditions[0].ballsNeed;	//minimal score
